@@ -1,0 +1,44 @@
+using Photon.Pun;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class gamesetup : MonoBehaviour
+{
+    public static gamesetup GS;
+
+    public int teamnum = 0;
+
+    public Transform[] SPP;
+    public Transform[] otherSPP;
+    public Transform[] rails;
+    void OnEnable()
+    {
+        if (GS == null)
+        {
+            GS = this;
+        }
+    }
+    public void DC()
+    {
+        StartCoroutine(DisconnectLoad());
+    }
+    IEnumerator DisconnectLoad()
+    {
+        PhotonNetwork.Disconnect();
+        while (PhotonNetwork.IsConnected)
+        {
+            yield return null;
+        }
+        SceneManager.LoadScene(MultiplayerSettings.multiplayerSetting.menuScene);
+    }
+
+    public void UTeam()
+    {
+        if(teamnum == 1)
+        {
+            teamnum = 2;
+        }else teamnum = 1;
+    }
+}
