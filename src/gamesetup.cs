@@ -8,7 +8,7 @@ public class gamesetup : MonoBehaviour
 {
     public static gamesetup GS;
 
-    public int teamnum = 0;
+    public int teamnum = 1;
 
     public Transform[] SPP;
     public Transform[] otherSPP;
@@ -19,6 +19,10 @@ public class gamesetup : MonoBehaviour
         {
             GS = this;
         }
+    }
+    void Start()
+    {
+        PhotonNetwork.Instantiate(Path.Combine("PhotonPrefabs", "PhotonPlayer"), transform.position, Quaternion.identity);
     }
     public void DC()
     {
