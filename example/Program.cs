@@ -103,12 +103,13 @@ public static class Game
 	{
 		var state = $"scene {Engine.scene} t {Time.time:F2} connected {PhotonNetwork.IsConnected}";
 		var player = Object.FindObjectOfType<PhotonPlayer>();
-		if (Avatar != null)
+		var avatar = player?.myAvatar;
+		if (avatar != null)
 		{
-			var setup = Avatar.GetComponent<AvatarSetup>();
-			var com = Avatar.GetComponent<AvatarCom>();
-			var bar = Avatar.GetComponent<Healthbar>();
-			state += $" | role {setup.Charval} team {player.myTeam} HP {setup.HP}/{setup.maxHP} dead {com.ded} pos {Avatar.transform.position} vel {Avatar.GetComponent<Rigidbody>().velocity} yaw {Avatar.transform.eulerAngles.y:F1}"
+			var setup = avatar.GetComponent<AvatarSetup>();
+			var com = avatar.GetComponent<AvatarCom>();
+			var bar = avatar.GetComponent<Healthbar>();
+			state += $" | role {setup.Charval} team {player.myTeam} HP {setup.HP}/{setup.maxHP} dead {com.ded} pos {avatar.transform.position} vel {avatar.GetComponent<Rigidbody>().velocity} yaw {avatar.transform.eulerAngles.y:F1}"
 				+ $" text {com.HPB.text} slider {com.healthbar.value}/{com.healthbar.maxValue} bar {bar.HPB.text} {bar.healthbar.value}/{bar.healthbar.maxValue} timer '{com.runicTimer.text.Trim()}'";
 		}
 		state += $" | bullets {GameObject.FindGameObjectsWithTag("bullets").Length}";

@@ -156,6 +156,7 @@ namespace UnityEngine
 			routines.Clear();
 			PlayerPrefs.values.Clear();
 			Input.held.Clear();
+			Input.previous.Clear();
 			Time.frame = 0;
 			SceneManager.next = -1;
 			Photon.Pun.PhotonNetwork.IsConnected = Photon.Pun.PhotonNetwork.IsMasterClient = true;
