@@ -107,7 +107,7 @@ namespace UnityEngine
 		{
 			foreach (var behaviour in components.OfType<MonoBehaviour>().ToList())
 			{
-				Engine.Method(behaviour, methodName)?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, new[] { value }, null);
+				Engine.Call(behaviour, methodName, value);
 			}
 		}
 	}
@@ -223,7 +223,7 @@ namespace UnityEngine
 			}
 		}
 
-		static void Call(object target, string message) => Method(target, message)?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+		internal static void Call(object target, string message, params object[] args) => Method(target, message)?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
 		internal static MethodInfo Method(object target, string name) => target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
 		internal static void Wake()
