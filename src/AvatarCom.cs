@@ -52,13 +52,13 @@ public class AvatarCom : MonoBehaviour
 		{
 			return;
 		}
-		if (Input.GetKey(KeyCode.Space) && Time.time >= attackrate)
+		if (!ded && Input.GetKey(KeyCode.Space) && Time.time >= attackrate)
 		{
 			attackrate = Time.time + 1 / attackspeed;
 			if (Playerinfo.PI.role == 2)
 				PV.RPC("Shoot", RpcTarget.All);
 		}
-		if (Input.GetMouseButton(0) && Time.time >= attackrate)
+		if (!ded && Input.GetMouseButton(0) && Time.time >= attackrate)
 		{
 			attackrate = Time.time + 1 / attackspeed;
 			if (Playerinfo.PI.role == 3)
@@ -81,7 +81,7 @@ public class AvatarCom : MonoBehaviour
 
 			HPB.text = currentHealth.ToString("F0");
 
-			if (currentHealth <= 0)
+			if (currentHealth <= 0 && !ded)
 			{
 				currentHealth = 0;
 				ded = true;
@@ -115,7 +115,7 @@ public class AvatarCom : MonoBehaviour
 		if (gameObject.CompareTag("bullets"))
 		{
 			float vel = other.attachedRigidbody.velocity.magnitude;
-			if (vel >= 5)
+			if (vel >= 5 && PV.IsMine)
 			{
 				Debug.Log("oooooof");
 				avatarsetup.setHealth(avatarsetup.getHealth() - 10);

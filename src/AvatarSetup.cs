@@ -28,8 +28,8 @@ public class AvatarSetup : MonoBehaviour
 
 
 
-	// Start is called before the first frame update
-	void Start()
+	// Awake is called when the avatar is created, before its buffered RPCs run
+	void Awake()
 	{
 		PV = GetComponent<PhotonView>();
 		MS = GetComponent<Playermovement>();
@@ -87,6 +87,7 @@ public class AvatarSetup : MonoBehaviour
 			mychar = Instantiate(Playerinfo.PI.allroles[whichr], gamesetup.GS.rails[0].position, gamesetup.GS.rails[0].rotation);
 			MS.enabled = false;
             MS2.enabled = true;
+			rb.useGravity = false;
 			HP = 600;
 			maxHP = 600;
 		}

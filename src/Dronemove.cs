@@ -1,3 +1,4 @@
+using Photon.Pun;
 using UnityEngine;
 
 public class Dronemove : MonoBehaviour
@@ -22,6 +23,10 @@ public class Dronemove : MonoBehaviour
 
 	void FixedUpdate()
 	{
+		if (!GetComponent<PhotonView>().IsMine)
+		{
+			return;
+		}
 		if (Input.GetKey(KeyCode.I))
 		{
 			rb.AddForce(Vector3.up * 100);

@@ -18,6 +18,7 @@ public class Playermovement : MonoBehaviour
 	public Transform deadlookat;
 
 	bool ded;
+	bool reviving;
 	// Start is called before the first frame update
 	void Start()
 	{
@@ -26,7 +27,7 @@ public class Playermovement : MonoBehaviour
 		AS = GetComponent<AvatarSetup>();
 		RB = GetComponent<Rigidbody>();
 
-		if(Playerinfo.PI.role == 0)
+		if(PV.IsMine && Playerinfo.PI.role == 0)
 		{
 			Debug.Log("Yo this dude doesn't need gravity");
 			RB.useGravity = false;
@@ -71,7 +72,11 @@ public class Playermovement : MonoBehaviour
 		{
 			float tempy = transform.eulerAngles.y;
 			transform.rotation = Quaternion.Euler(30, tempy, 0);
-			StartCoroutine(DeathTimer());
+			if (!reviving)
+			{
+				reviving = true;
+				StartCoroutine(DeathTimer());
+			}
 		}
 	}
 	void rotate()
@@ -86,6 +91,7 @@ public class Playermovement : MonoBehaviour
 		Debug.Log("You're dead, just give it a moment");
 		yield return new WaitForSeconds(5);
 		ded = false;
+		reviving = false;
 		Debug.Log(ded);
 	}
 }

@@ -1,3 +1,4 @@
+using Photon.Pun;
 using UnityEngine;
 public class betterrailscript : MonoBehaviour {
 
@@ -8,6 +9,10 @@ public class betterrailscript : MonoBehaviour {
 
 	private void Update()
 	{
+		if (!GetComponent<PhotonView>().IsMine)
+		{
+			return;
+		}
 		if (Input.GetKey(KeyCode.D))
 		{
 			// Move forward based on speed and delta time.

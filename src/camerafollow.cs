@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Photon.Pun;
 using UnityEngine;
 
 public class camerafollow : MonoBehaviour
@@ -17,6 +18,10 @@ public class camerafollow : MonoBehaviour
 	public float speedv = 2.0f;
     private void LateUpdate()
     {
+        if (!GetComponent<PhotonView>().IsMine)
+        {
+            return;
+        }
 		yaw += speedH * Input.GetAxis("Mouse X");
 		pitch -= speedv * Input.GetAxis("Mouse Y");
 		if (icon)

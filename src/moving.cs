@@ -5,6 +5,14 @@ public class moving : MonoBehaviour
     public Rigidbody rb;
     public float muti;
     public Camera Camdirect;
+    bool jump;
+    private void Update()
+    {
+        if (Input.GetKeyDown("space"))
+        {
+            jump = true;
+        }
+    }
     private void FixedUpdate()
     {
         if (Input.GetKey("a"))
@@ -23,8 +31,9 @@ public class moving : MonoBehaviour
         {
             rb.AddForce(-Camdirect.transform.forward * muti * Time.deltaTime);
         }
-        if (Input.GetKeyDown("space"))
+        if (jump)
         {
+            jump = false;
             rb.AddForce(0, 100, 0);
         }
     }

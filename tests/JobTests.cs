@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,6 +22,16 @@ public class JobTests
 		Game.Start();
 		Run("role " + role, "play", frames);
 		return Game.Avatar;
+	}
+
+	// Another player's avatar as this client gets it: created, then its buffered role RPC before any frame.
+	static GameObject Remote(int role)
+	{
+		var prefab = (GameObject)Resources.Load("PhotonPrefabs/PlayerAvatar");
+		prefab.GetComponent<PhotonView>().IsMine = false;
+		var remote = Object.Instantiate(prefab);
+		remote.GetComponent<PhotonView>().RPC("RPC_AddChar", RpcTarget.All, role);
+		return remote;
 	}
 
 	static string Log(Action act)
@@ -122,11 +133,10 @@ public class JobTests
 	public void RemoteAvatarDropsCameraAndUi()
 	{
 		Game.Start();
-		var remote = Object.Instantiate((GameObject)Resources.Load("PhotonPrefabs/PlayerAvatar"));
-		remote.GetComponent<PhotonView>().IsMine = false;
+		var setup = Remote(3).GetComponent<AvatarSetup>();
 		Run("1");
-		var setup = remote.GetComponent<AvatarSetup>();
 		Assert.True(setup.cam == null && setup.AL == null && setup.tex == null && setup.heal == null);
+		Assert.Equal(300, setup.HP);
 	}
 
 	[Fact]
@@ -173,6 +183,13 @@ public class JobTests
 		Assert.Equal(190, setup.HP);
 		Run("1 V");
 		Assert.Equal(180, setup.HP);
+		// Only the owner's client takes the hit and sends the new HP.
+		var remote = Remote(1);
+		Run("1");
+		var bullet = Object.Instantiate((GameObject)Resources.Load("17mm"));
+		bullet.GetComponent<Rigidbody>().velocity = Vector3.forward * 5;
+		remote.SendMessage("OnTriggerEnter", bullet.GetComponent<Collider>());
+		Assert.Equal(200, remote.GetComponent<AvatarSetup>().HP);
 	}
 
 	[Fact]
@@ -180,17 +197,19 @@ public class JobTests
 	{
 		var avatar = Spawn(1);
 		var com = avatar.GetComponent<AvatarCom>();
-		Run("20 V", "1 MouseX=5");
+		var log = Log(() => Run("20 V", "1 MouseX=5"));
 		Assert.True(com.ded);
 		Assert.Equal("0", com.HPB.text);
 		Assert.Equal(0, com.healthbar.value);
 		Assert.Equal(200, com.healthbar.maxValue);
 		Assert.Equal(new Vector3(30, 0, 0), avatar.transform.eulerAngles);
-		Run("260");
+		log += Log(() => Run("260"));
 		Assert.False(com.ded);
 		Assert.Equal(200, avatar.GetComponent<AvatarSetup>().HP);
-		Run("5 W");
+		Assert.Single(Regex.Matches(log, "You're dead"));
+		Run("hit 5", "5 W");
 		Assert.True(avatar.GetComponent<Rigidbody>().velocity.z > 0);
+		Assert.Equal(190, avatar.GetComponent<AvatarSetup>().HP);
 	}
 
 	[Fact]
@@ -223,6 +242,7 @@ public class JobTests
 	{
 		var avatar = Spawn(0);
 		var rail = avatar.GetComponent<betterrailscript>();
+		var remote = Remote(0).GetComponent<betterrailscript>();
 		Run("50 D");
 		Assert.Equal(0.5f, rail.targetPercentage, 3);
 		Assert.InRange(rail.percentage, 0.01f, 0.49f);
@@ -230,12 +250,14 @@ public class JobTests
 		Run("100 A");
 		Assert.Equal(0, rail.targetPercentage);
 		Assert.InRange(rail.percentage, 0, 0.49f);
+		Assert.Equal(0, remote.percentage);
 	}
 
 	[Fact]
 	public void FlyDrone()
 	{
 		var body = Spawn(2).GetComponent<Rigidbody>();
+		var remote = Remote(2).GetComponent<Rigidbody>();
 		Run("10 K");
 		Assert.True(body.velocity.y < 0);
 		Run("20 I");
@@ -243,14 +265,17 @@ public class JobTests
 		Run("10 W", "10 L");
 		Assert.True(body.velocity.z > 0);
 		Assert.InRange(body.transform.eulerAngles.y, 1, 24);
+		Assert.Equal(new Vector3(), remote.velocity);
 	}
 
 	[Fact]
 	public void FollowCamera()
 	{
 		var avatar = Spawn(1);
+		var remote = Remote(1);
 		Run("5 MouseX=3 MouseY=1");
 		Assert.Equal(new Vector3(-10, 30, 0), avatar.transform.eulerAngles);
+		Assert.Equal(new Vector3(), remote.transform.eulerAngles);
 		Run("icon");
 		Assert.Equal(12, avatar.transform.position.y);
 		Assert.Equal(new Vector3(90, 0, 0), avatar.transform.eulerAngles);
