@@ -46,10 +46,7 @@ public static class Game
 				SceneManager.LoadScene(MultiplayerSettings.multiplayerSetting.multiScene);
 				break;
 			case "hit":
-				var bullet = Object.Instantiate((GameObject)Resources.Load("17mm"));
-				bullet.GetComponent<Rigidbody>().velocity = Vector3.forward * float.Parse(words[1]);
-				Avatar.SendMessage("OnTriggerEnter", bullet.GetComponent<Collider>());
-				Object.Destroy(bullet);
+				Hit(Avatar, float.Parse(words[1]));
 				break;
 			case "zone":
 				Object.FindObjectOfType<ontriggerenter>().gameObject.SendMessage("OnTriggerEnter", Avatar.GetComponent<Collider>());
@@ -72,6 +69,15 @@ public static class Game
 				return;
 		}
 		Engine.Frame();
+	}
+
+	// A 17mm bullet at this speed enters the target's trigger.
+	public static void Hit(GameObject target, float speed)
+	{
+		var bullet = Object.Instantiate((GameObject)Resources.Load("17mm"));
+		bullet.GetComponent<Rigidbody>().velocity = Vector3.forward * speed;
+		target.SendMessage("OnTriggerEnter", bullet.GetComponent<Collider>());
+		Object.Destroy(bullet);
 	}
 
 	static void Hold(int frames, IEnumerable<string> keys)

@@ -186,9 +186,7 @@ public class JobTests
 		// Only the owner's client takes the hit and sends the new HP.
 		var remote = Remote(1);
 		Run("1");
-		var bullet = Object.Instantiate((GameObject)Resources.Load("17mm"));
-		bullet.GetComponent<Rigidbody>().velocity = Vector3.forward * 5;
-		remote.SendMessage("OnTriggerEnter", bullet.GetComponent<Collider>());
+		Game.Hit(remote, 5);
 		Assert.Equal(200, remote.GetComponent<AvatarSetup>().HP);
 	}
 
