@@ -31,7 +31,7 @@ public class AvatarCom : MonoBehaviour
 
 	public bool timing;
 
-	float thirtyseconds = 10.0f;
+	float timerend = 10.0f;
 
 	// Start is called before the first frame update
 	void Start()
@@ -93,7 +93,7 @@ public class AvatarCom : MonoBehaviour
 
 		if (timing)
 		{
-			float t = thirtyseconds - Time.time;
+			float t = timerend - Time.time;
 			if(t <= 0)
 			{
 				timing = false;
@@ -104,9 +104,9 @@ public class AvatarCom : MonoBehaviour
 			string min = ((int)t / 60).ToString();
 			string sec = (t % 60).ToString("f2");
 
-			string timerults = "\\n" + min + ":" + sec;
-			timerults = timerults.Replace("\\n", "\n");
-			runicTimer.text = timerults;
+			string timertext = "\\n" + min + ":" + sec;
+			timertext = timertext.Replace("\\n", "\n");
+			runicTimer.text = timertext;
 		}
 	}
 	void OnTriggerEnter(Collider other)
@@ -125,7 +125,7 @@ public class AvatarCom : MonoBehaviour
 	}
 	public void TimeMebihct()
 	{
-		thirtyseconds = Time.time + 5;
+		timerend = Time.time + 5;
 		timing = true;
 		Debug.Log("timeing");
 	}
