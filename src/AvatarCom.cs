@@ -75,8 +75,8 @@ public class AvatarCom : MonoBehaviour
 
 		if (healthbar != null)
 		{
-			currentHealth = PV.GetComponent<AvatarSetup>().HP;
-			healthbar.maxValue = (float)PV.GetComponent<AvatarSetup>().maxHP;
+			currentHealth = avatarsetup.HP;
+			healthbar.maxValue = avatarsetup.maxHP;
 			healthbar.value = (int)currentHealth;
 
 			HPB.text = currentHealth.ToString("F0");

@@ -23,10 +23,10 @@ public class Healthbar : MonoBehaviour
     {
         if (healthbar != null)
         {
-            healthbar.maxValue = (float)100;
-            healthbar.value = (int)currentHealth;
+            healthbar.maxValue = 100;
+            healthbar.value = currentHealth;
 
-            HPB.text = AS.GetComponent<AvatarSetup>().HP.ToString();
+            HPB.text = AS.HP.ToString();
             if (currentHealth < 0)
             {
                 ded = true;
