@@ -111,8 +111,7 @@ public class AvatarCom : MonoBehaviour
 	}
 	void OnTriggerEnter(Collider other)
 	{
-		GameObject gameObject = other.gameObject;
-		if (gameObject.CompareTag("bullets"))
+		if (other.gameObject.CompareTag("bullets"))
 		{
 			float vel = other.attachedRigidbody.velocity.magnitude;
 			if (vel >= 5 && PV.IsMine)

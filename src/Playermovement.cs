@@ -70,8 +70,7 @@ public class Playermovement : MonoBehaviour
 		}
 		else
 		{
-			float tempy = transform.eulerAngles.y;
-			transform.rotation = Quaternion.Euler(30, tempy, 0);
+			transform.rotation = Quaternion.Euler(30, transform.eulerAngles.y, 0);
 			if (!reviving)
 			{
 				reviving = true;
