@@ -12,17 +12,17 @@ public class MultiplayerSettings : MonoBehaviour
 
 	private void Awake()
 	{
-		if (MultiplayerSettings.multiplayerSetting == null)
+		if (multiplayerSetting == null)
 		{
-			MultiplayerSettings.multiplayerSetting = this;
+			multiplayerSetting = this;
 		}
 		else
 		{
-			if (MultiplayerSettings.multiplayerSetting != this)
+			if (multiplayerSetting != this)
 			{
-				Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 			}
 		}
-		Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 }

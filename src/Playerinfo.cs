@@ -9,18 +9,18 @@ public class Playerinfo : MonoBehaviour
 
 	private void Awake()
 	{
-		if (Playerinfo.PI == null)
+		if (PI == null)
 		{
-			Playerinfo.PI = this;
+			PI = this;
 		}
 		else
 		{
-			if (Playerinfo.PI != this)
+			if (PI != this)
 			{
-				Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 			}
 		}
-		Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	void Start()
