@@ -29,7 +29,7 @@ public class Dronemove : MonoBehaviour
 		}
 		if (Input.GetKey(KeyCode.I))
 		{
-			rb.AddForce(Vector3.up * 100);
+			rb.AddForce(Vector3.up * fly);
 		}
 		else if (Input.GetKey(KeyCode.K))
 		{
