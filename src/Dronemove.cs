@@ -3,6 +3,7 @@ using UnityEngine;
 
 public class Dronemove : MonoBehaviour
 {
+	PhotonView PV;
 
 	Rigidbody rb;
 
@@ -18,12 +19,13 @@ public class Dronemove : MonoBehaviour
 	// Start is called before the first frame update
 	void Start()
 	{
+		PV = GetComponent<PhotonView>();
 		rb = GetComponent<Rigidbody>();
 	}
 
 	void FixedUpdate()
 	{
-		if (!GetComponent<PhotonView>().IsMine)
+		if (!PV.IsMine)
 		{
 			return;
 		}

@@ -2,14 +2,21 @@ using Photon.Pun;
 using UnityEngine;
 public class betterrailscript : MonoBehaviour {
 
+	PhotonView PV;
+
 	public float targetPercentage;
 	public float percentage;
 	public float speed; // Controls the speed of movement along the path.
 	public float smoothSpeed = 1f; // Controls the speed of smoothing.
 
+	void Start()
+	{
+		PV = GetComponent<PhotonView>();
+	}
+
 	private void Update()
 	{
-		if (!GetComponent<PhotonView>().IsMine)
+		if (!PV.IsMine)
 		{
 			return;
 		}

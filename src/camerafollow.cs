@@ -5,6 +5,7 @@ using UnityEngine;
 
 public class camerafollow : MonoBehaviour
 {
+    PhotonView PV;
 
     public Transform target;
     public Vector3 offset;
@@ -16,9 +17,13 @@ public class camerafollow : MonoBehaviour
 
 	public float speedH = 2.0f;
 	public float speedv = 2.0f;
+    void Start()
+    {
+        PV = GetComponent<PhotonView>();
+    }
     private void LateUpdate()
     {
-        if (!GetComponent<PhotonView>().IsMine)
+        if (!PV.IsMine)
         {
             return;
         }
